@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine {
@@ -81,10 +82,11 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>A prefab: a template that Object.Instantiate copies, never in play itself.</summary>
+		/// <summary>A prefab, without children: a template that Object.Instantiate copies, never in play itself.</summary>
 		public static GameObject Prefab (string name) {
 			GameObject prefab = new GameObject(name);
 			prefab.template = true;
+			objects.Remove(prefab);
 			return prefab;
 		}
 
@@ -198,7 +200,7 @@ namespace UnityEngine {
 
 		public static T FindObjectOfType<T> () where T : Object {
 			foreach(GameObject o in Engine.objects){
-				T found = o.activeInHierarchy && !o.template ? o.GetComponent<T>() : null;
+				T found = o.activeInHierarchy ? o.GetComponent<T>() : null;
 				if(found != null) return found;
 			}
 			return null;
@@ -233,7 +235,7 @@ namespace UnityEngine {
 			part.gameObject = this;
 			components.Add(part);
 			MonoBehaviour script = part as MonoBehaviour;
-			if(script != null){
+			if(script != null && !template){
 				Engine.scripts.Add(script);
 				if(wake) script.Wake();
 			}
@@ -241,18 +243,17 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T> () {
-			foreach(Component part in components){
-				if(part is T) return (T)(object)part;
-			}
-			return default(T);
+			return components.OfType<T>().FirstOrDefault();
+		}
+
+		public T[] GetComponents<T> () {
+			return components.OfType<T>().ToArray();
 		}
 
 		/// <summary>The scripts of this object and its children, parents first.</summary>
-		public List<MonoBehaviour> Scripts () {
+		internal List<MonoBehaviour> Scripts () {
 			List<MonoBehaviour> found = new List<MonoBehaviour>();
-			foreach(Component part in components){
-				if(part is MonoBehaviour) found.Add((MonoBehaviour)part);
-			}
+			found.AddRange(GetComponents<MonoBehaviour>());
 			foreach(Transform child in transform.children) found.AddRange(child.gameObject.Scripts());
 			return found;
 		}
@@ -271,7 +272,7 @@ namespace UnityEngine {
 
 		public static GameObject Find (string name) {
 			foreach(GameObject o in Engine.objects){
-				if(o.name == name && o.activeInHierarchy && !o.template) return o;
+				if(o.name == name && o.activeInHierarchy) return o;
 			}
 			return null;
 		}
@@ -279,8 +280,8 @@ namespace UnityEngine {
 		/// <summary>Calls the method on every script of this object; says so when none has it.</summary>
 		public void SendMessage (string methodName, object value = null) {
 			bool received = false;
-			foreach(Component part in components.ToArray()){
-				if(part is MonoBehaviour && Engine.Call(part, methodName, value)) received = true;
+			foreach(MonoBehaviour script in GetComponents<MonoBehaviour>()){
+				if(Engine.Call(script, methodName, value)) received = true;
 			}
 			if(!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
@@ -307,7 +308,7 @@ namespace UnityEngine {
 		[NonSerialized] internal bool started;
 
 		internal bool Running {
-			get { return this && awake && enabled && gameObject.activeInHierarchy && !gameObject.template; }
+			get { return this && awake && enabled && gameObject.activeInHierarchy; }
 		}
 
 		internal void Wake () {
