@@ -41,7 +41,7 @@ public static class Commands {
 			break;
 		case "hit/3":
 			Collider collider = other.GetComponent<Collider>();
-			if(collider && collider.enabled){
+			if(collider && collider.enabled && other.activeInHierarchy){
 				target.SendMessage("OnTriggerEnter", collider);
 			}else{
 				Console.WriteLine(other.name + " has no collider on");

@@ -42,7 +42,8 @@ namespace UnityEngine {
 			float length = from + Math.Clamp(to - from, -maxMagnitudeDelta, maxMagnitudeDelta);
 			if(angle <= maxRadiansDelta) return b * length;
 			Vector3 axis = Cross(a, b).normalized;
-			if(axis.magnitude < 0.5f) axis = Cross(a, Math.Abs(a.y) < 0.9f ? new Vector3(0, 1, 0) : new Vector3(1, 0, 0)).normalized;
+			if(axis.magnitude < 0.5f) axis = Cross(Cross(a, new Vector3(0, 1, 0)), a).normalized;
+			if(axis.magnitude < 0.5f) axis = new Vector3(1, 0, 0);
 			Vector3 turned = a * (float)Math.Cos(maxRadiansDelta) + Cross(axis, a) * (float)Math.Sin(maxRadiansDelta);
 			return turned * length;
 		}
