@@ -19,10 +19,10 @@ public class RuleTests {
 		Assert.Equal(new string[] { "applovin", "chartboost", "UnityAd", "UnityAd", "UnityAd" }, events);
 	}
 
-	static string ShowInterstialThrice () {
+	static string ShowInterstial (int calls) {
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
-		for(int i = 0; i < 3; i++){
+		for(int i = 0; i < calls; i++){
 			InterstitialIntegration.ShowInterstial();
 		}
 		return output.ToString();
@@ -32,12 +32,12 @@ public class RuleTests {
 	public void IntegrationShowsEveryThirdCallSkipsAppLovinOnAmazonAndStopsWithNoAds () {
 		try {
 			Load(0);
-			string shown = ShowInterstialThrice();
-			Assert.Single(Regex.Matches(shown, "ShowInterstialGameOverSurvival"));
+			string shown = ShowInterstial(6);
+			Assert.Equal(2, Regex.Matches(shown, "ShowInterstialGameOverSurvival").Count);
 			Assert.Contains("Ad: AppLovin interstitial shown", shown);
 			Load(0);
 			GameModel.IsAmazon = true;
-			shown = ShowInterstialThrice();
+			shown = ShowInterstial(3);
 			Assert.Contains("Ad: Chartboost interstitial shown", shown);
 			Assert.DoesNotContain("AppLovin", shown);
 			GameModel.IsAmazon = false;
@@ -45,7 +45,7 @@ public class RuleTests {
 			InterstitialIntegration.ReturnedFromGame = true;
 			Load(0);
 			Assert.True(InterstitialIntegration.ReturnedFromGame);
-			Assert.Equal("", ShowInterstialThrice());
+			Assert.Equal("", ShowInterstial(3));
 		} finally {
 			GameModel.IsAmazon = GameModel.NoAds = InterstitialIntegration.ReturnedFromGame = false;
 		}
