@@ -94,24 +94,27 @@ namespace UnityEngine {
 			invokes.Add(new KeyValuePair<double, Action>(time + delay, () => { if(owner) Call(owner, method, null); }));
 		}
 
-		/// <summary>Calls a method of any access by name, as the engine's messages do; false when there is none.</summary>
-		internal static bool Call (object target, string name, object argument, Action<object> result = null) {
-			int count = argument == null ? 0 : 1;
-			for(Type type = target.GetType(); type != null; type = type.BaseType){
+		/// <summary>The method of any access of that name and parameter count, as the engine's messages find it.</summary>
+		internal static MethodInfo Find (Type type, string name, int count) {
+			for(; type != null; type = type.BaseType){
 				foreach(MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)){
-					ParameterInfo[] parameters = method.GetParameters();
-					if(method.Name != name || parameters.Length != count) continue;
-					object[] arguments = count == 0 ? null : new object[] { argument is IConvertible ? Convert.ChangeType(argument, parameters[0].ParameterType) : argument };
-					try {
-						object value = method.Invoke(target, arguments);
-						if(result != null) result(value);
-					} catch(TargetInvocationException e) {
-						Debug.Log("Exception in " + type.Name + "." + name + ": " + e.InnerException);
-					}
-					return true;
+					if(method.Name == name && method.GetParameters().Length == count) return method;
 				}
 			}
-			return false;
+			return null;
+		}
+
+		/// <summary>Calls it, if there is one, and gives what it returns; an exception is written, as the engine does.</summary>
+		internal static object Call (object target, string name, object argument) {
+			MethodInfo method = Find(target.GetType(), name, argument == null ? 0 : 1);
+			if(method == null) return null;
+			Type wanted = argument == null ? null : method.GetParameters()[0].ParameterType;
+			try {
+				return method.Invoke(target, wanted == null ? null : new object[] { argument is IConvertible ? Convert.ChangeType(argument, wanted) : argument });
+			} catch(TargetInvocationException e) {
+				Debug.Log("Exception in " + method.DeclaringType.Name + "." + name + ": " + e.InnerException);
+				return null;
+			}
 		}
 	}
 
@@ -129,8 +132,13 @@ namespace UnityEngine {
 			return destroyed ? name + " (destroyed)" : name;
 		}
 
+		//The object itself, or the object a component is on
+		static GameObject Holder (Object o) {
+			return o as GameObject ?? ((Component)o).gameObject;
+		}
+
 		public static Object Instantiate (Object original) {
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = Holder(original);
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
 			GameObject copy = Copy(source, null, copies);
 			copy.name = source.name + "(Clone)";
@@ -171,7 +179,7 @@ namespace UnityEngine {
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 			Object copy = Instantiate(original);
-			Transform moved = ((copy as GameObject) ?? ((Component)copy).gameObject).transform;
+			Transform moved = Holder(copy).transform;
 			moved.position = position;
 			moved.rotation = rotation;
 			return copy;
@@ -193,7 +201,7 @@ namespace UnityEngine {
 		}
 
 		public static void DontDestroyOnLoad (Object target) {
-			Transform root = ((target as GameObject) ?? ((Component)target).gameObject).transform;
+			Transform root = Holder(target).transform;
 			while(root.parent != null) root = root.parent;
 			root.gameObject.kept = true;
 		}
@@ -279,11 +287,11 @@ namespace UnityEngine {
 
 		/// <summary>Calls the method on every script of this object; says so when none has it.</summary>
 		public void SendMessage (string methodName, object value = null) {
-			bool received = false;
-			foreach(MonoBehaviour script in GetComponents<MonoBehaviour>()){
-				if(Engine.Call(script, methodName, value)) received = true;
+			MonoBehaviour[] receivers = GetComponents<MonoBehaviour>().Where(script => Engine.Find(script.GetType(), methodName, value == null ? 0 : 1) != null).ToArray();
+			foreach(MonoBehaviour receiver in receivers){
+				Engine.Call(receiver, methodName, value);
 			}
-			if(!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
+			if(receivers.Length == 0) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 
@@ -322,9 +330,7 @@ namespace UnityEngine {
 		}
 
 		public Coroutine StartCoroutine (string methodName) {
-			IEnumerator routine = null;
-			Engine.Call(this, methodName, null, value => routine = (IEnumerator)value);
-			return StartCoroutine(routine);
+			return StartCoroutine((IEnumerator)Engine.Call(this, methodName, null));
 		}
 
 		public Coroutine StartCoroutine (IEnumerator routine) {
