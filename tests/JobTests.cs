@@ -242,7 +242,7 @@ public class JobTests {
 
 	[Fact]
 	public void TheInterstitialIntegration () {
-		Load(0, "call GameManager ShowApplovin", "call GameManager ShowChartboost");
+		Assert.Contains("Ad: AppLovin interstitial shown", Load(0, "call GameManager ShowApplovin", "call GameManager ShowChartboost"));
 		Assert.False(Chartboost.hasInterstitial(CBLocation.Default));
 		InterstitialIntegration.ReturnedFromGame = true;
 		string output = Load(0);
