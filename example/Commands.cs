@@ -13,7 +13,11 @@ public static class Commands {
 		Scenes.Load(0);
 		string line;
 		while((line = Console.ReadLine()) != null){
-			Run(line);
+			try {
+				Run(line);
+			} catch(FormatException) {
+				Console.WriteLine("Not a number in: " + line.Trim());
+			}
 		}
 	}
 
