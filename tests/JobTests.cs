@@ -15,20 +15,26 @@ public class JobTests {
 
 	//Opens the menu, then the scene if it is a level, as a player would; runs the commands
 	internal static string Load (int scene, params string[] commands) {
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		Scenes.Load(0);
-		if(scene > 0) Scenes.Load(scene);
-		return output + Run(commands);
+		return Capture(() => {
+			Scenes.Load(0);
+			if(scene > 0) Scenes.Load(scene);
+		}) + Run(commands);
 	}
 
 	//Runs the commands; what they wrote
 	internal static string Run (params string[] commands) {
+		return Capture(() => {
+			foreach(string command in commands){
+				Commands.Run(command);
+			}
+		});
+	}
+
+	//What the game writes to the console while it plays
+	internal static string Capture (Action play) {
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
-		foreach(string command in commands){
-			Commands.Run(command);
-		}
+		play();
 		return output.ToString();
 	}
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -20,12 +18,11 @@ public class RuleTests {
 	}
 
 	static string ShowInterstial (int calls) {
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		for(int i = 0; i < calls; i++){
-			InterstitialIntegration.ShowInterstial();
-		}
-		return output.ToString();
+		return Capture(() => {
+			for(int i = 0; i < calls; i++){
+				InterstitialIntegration.ShowInterstial();
+			}
+		});
 	}
 
 	[Fact]
