@@ -33,7 +33,7 @@ public class PlayerHealth : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col){
 		//When enemy shoots the arrow
-		if((col.tag.Equals("EArrow") || col.tag.Equals("BowC")) && !LevelCompletion.isLevelCompleted){
+		if((col.tag.Equals("EArrow") || col.tag.Equals("BowC")) && !LevelCompletion.isLevelCompleted && !isPlayerDead){
 			GameObject temp = Instantiate(BloodParticles) as GameObject;
 			temp.transform.position = col.transform.position;
 			// Health above 1 means this hit isn't fatal. With the default 3, the third hit kills.

@@ -34,6 +34,11 @@ public class adsmanager : MonoBehaviour {
 	private int maxAd=4;
 	void Awake()
 	{
+		// A manager kept from an earlier load stays the only one, with its draw and ad count.
+		if (instance) {
+			Destroy (gameObject);
+			return;
+		}
 		instance = this;
 		DontDestroyOnLoad(instance);
 		rnd= Random.value;

@@ -13,9 +13,11 @@ using Xunit;
 //One test a job of the game, each through the scenes and commands of the example
 public class JobTests {
 
-	//Opens the menu, then the scene if it is a level, as a player would; runs the commands
+	//Opens the menu, then the scene if it is a level, as a player would; runs the commands.
+	//Each opening starts afresh: no object kept from an earlier one.
 	internal static string Load (int scene, params string[] commands) {
 		return Capture(() => {
+			Engine.objects.ToList().ForEach(UnityEngine.Object.Destroy);
 			Scenes.Load(0);
 			if(scene > 0) Scenes.Load(scene);
 		}) + Run(commands);
@@ -237,8 +239,9 @@ public class JobTests {
 	public void InterstitialsOfTheAdsManager () {
 		Load(0);
 		adsmanager manager = adsmanager.instance;
-		Run("call GameManager SelectLevel 1");
+		Run("call GameManager SelectLevel 1", "call GameManager LoadMainmenu");
 		Assert.True(adsmanager.instance == manager && manager);
+		Assert.Single(Engine.objects, o => o.name == "AdsManager");
 		Assert.Contains("Ad: AppLovin interstitial shown", Run("call AdsManager showApplovinInterstitial"));
 		Assert.Contains("Ad: Chartboost interstitial shown", Run("call AdsManager ShowChartboostInterstitial"));
 		Assert.Equal("", Run("call AdsManager showApplovinInterstitial", "call AdsManager ShowChartboostInterstitial"));
