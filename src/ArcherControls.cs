@@ -21,10 +21,10 @@ public class ArcherControls : MonoBehaviour {
 	private GameObject tempGB;				//Holds arrow prefabs as they spawn.
 
 	/// <summary>
-	/// randa steps 0 to 4 and wraps, so an enemy aims at the player's five shot points in turn, one
-	/// new point each cycle.
+	/// shotPointIndex steps 0 to 4 and wraps, so an enemy aims at the player's five shot points in
+	/// turn, one new point each cycle.
 	/// </summary>
-	private int randa;
+	private int shotPointIndex;
 	private EnemyAI AIComponent;
 	private Transform getPlayerPoint;
 	private bool isExecuted;
@@ -54,23 +54,22 @@ public class ArcherControls : MonoBehaviour {
 
 		//Enemy AI controls
 		if(tag.Equals("Enemy")){
-			int random = UnityEngine.Random.Range(0,5);
 			if(!isExecuted){
 				isExecuted = true;
-				if(randa == 0){
-					randa++;
+				if(shotPointIndex == 0){
+					shotPointIndex++;
 					getPlayerPoint = AIComponent.playerShotPoints[0];
-				}else if(randa == 1){
-					randa++;
+				}else if(shotPointIndex == 1){
+					shotPointIndex++;
 					getPlayerPoint = AIComponent.playerShotPoints[1];
-				}else if(randa == 2){
-					randa++;
+				}else if(shotPointIndex == 2){
+					shotPointIndex++;
 					getPlayerPoint = AIComponent.playerShotPoints[2];
-				}else if(randa == 3){
-					randa++;
+				}else if(shotPointIndex == 3){
+					shotPointIndex++;
 					getPlayerPoint = AIComponent.playerShotPoints[3];
-				}else if(randa == 4){
-					randa = 0;
+				}else if(shotPointIndex == 4){
+					shotPointIndex = 0;
 					getPlayerPoint = AIComponent.playerShotPoints[4];
 				}
 				// The flag re-arms after 2 seconds, so the aim moves to the next point every 2 s
