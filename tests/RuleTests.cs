@@ -3,9 +3,9 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
-using static JobTests;
+using static PlayTests;
 
-//The rules the jobs rest on, where a fault would break a job unseen
+//The rules the game rests on, where a fault would break play unseen
 public class RuleTests {
 
 	[Fact]

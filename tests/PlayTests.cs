@@ -10,8 +10,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-//One test a job of the game, each through the scenes and commands of the example
-public class JobTests {
+//One test for each thing the game does, each through the scenes and commands of the example
+public class PlayTests {
 
 	//Opens the menu, then the scene if it is a level, as a player would; runs the commands.
 	//Each opening starts afresh: no object kept from an earlier one.
